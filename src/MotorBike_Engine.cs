@@ -281,7 +281,7 @@ public class MotorBike_Engine : MonoBehaviour
 		}
 
         // For example, 310 / 16 is about 19.4 at full "Vertical" input from a standstill.
-        FrontWheel.motorTorque = EngineTorque / (RegisterEngineAcceleration) * Input.GetAxis("Vertical");
+        FrontWheel.motorTorque = RegisterEngineTorque / (RegisterEngineAcceleration) * Input.GetAxis("Vertical");
 
 
 		FrontWheel.steerAngle = SteerAngle * Input.GetAxis("Horizontal");
@@ -431,7 +431,6 @@ public class MotorBike_Engine : MonoBehaviour
 		Vector3 wp2 = BackWheel.transform.TransformPoint(BackWheel.center);
 	    
 		BackWheelMesh.transform.rotation = BackWheel.transform.rotation * Quaternion.Euler(rValue, BackWheel.steerAngle, 0);
-		rValue += (FrontWheel.rpm * 6 * Time.deltaTime);
 		if (Physics.Raycast(wp2, -FrontWheel.transform.up, out hit, FrontWheel.suspensionDistance + FrontWheel.radius))
 			BackWheelMesh.transform.position = hit.point + BackWheel.transform.up * BackWheel.radius;
 		else
@@ -459,10 +458,10 @@ public class MotorBike_Engine : MonoBehaviour
                                 // Rear true means forward drive. False drives backwards, with the
                                 // same speed cap and braking as the keyboard reverse.
                                 if (Rear == rk)
-                                    FrontWheel.motorTorque = EngineTorque / (RegisterEngineAcceleration);
+                                    FrontWheel.motorTorque = RegisterEngineTorque / (RegisterEngineAcceleration);
                                 else if (!Rear)
                                 {
-                                    FrontWheel.motorTorque = -EngineTorque / (RegisterEngineAcceleration);
+                                    FrontWheel.motorTorque = -RegisterEngineTorque / (RegisterEngineAcceleration);
                                     if (EngineRPM < 0)
                                     {
                                         if (Speed > 5)
