@@ -46,7 +46,7 @@ public class MotorBikeTests
 	}
 
 	[Fact]
-	public void SpeedIsFlooredVelocityTimesThreeAndDrawn ()
+	public void SpeedIsScaledFlooredVelocityAndDrawn ()
 	{
 		BikeScene scene = new BikeScene(false);
 		string drawn = Drawn(scene, "v=10.3");
