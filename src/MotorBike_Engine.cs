@@ -112,7 +112,7 @@ public class MotorBike_Engine : MonoBehaviour
 
 		if (Speed < 70)
             SteerAngle =  WheelSteerAngle + (rigidbody.velocity.magnitude * -0.7f) ;
-		else if (Speed < 70 )
+		else if (Speed >= 70)
             SteerAngle = WheelSteerAngle + 10 + (rigidbody.velocity.magnitude * -0.7f);
 
 		// At or above SpeedLimit, drive torque is dropped and the back wheel is braked with 35.
@@ -277,7 +277,8 @@ public class MotorBike_Engine : MonoBehaviour
 		else if (EngineRPM > 0)
 		{
             RegisterEngineTorque = EngineTorque;
-			FrontWheel.brakeTorque = 5;
+			if (ZtiltString != "braking")
+				FrontWheel.brakeTorque = 5;
 		}
 
         // For example, 310 / 16 is about 19.4 at full "Vertical" input from a standstill.
@@ -431,7 +432,7 @@ public class MotorBike_Engine : MonoBehaviour
 		Vector3 wp2 = BackWheel.transform.TransformPoint(BackWheel.center);
 	    
 		BackWheelMesh.transform.rotation = BackWheel.transform.rotation * Quaternion.Euler(rValue, BackWheel.steerAngle, 0);
-		if (Physics.Raycast(wp2, -FrontWheel.transform.up, out hit, FrontWheel.suspensionDistance + FrontWheel.radius))
+		if (Physics.Raycast(wp2, -BackWheel.transform.up, out hit, BackWheel.suspensionDistance + BackWheel.radius))
 			BackWheelMesh.transform.position = hit.point + BackWheel.transform.up * BackWheel.radius;
 		else
 			BackWheelMesh.transform.position = wp2 - BackWheel.transform.up * BackWheel.suspensionDistance;

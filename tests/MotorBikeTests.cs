@@ -114,9 +114,11 @@ public class MotorBikeTests
 		Assert.False(BrakeLight(stunt));
 		Assert.Equal(0, stunt.Bike.FrontWheel.brakeTorque);
 
-		// Above 40 with the wheel turning forward the nose dips from the 11th frame and eases back.
+		// Above 40 with the wheel turning forward the brake holds 20; the nose dips from the 11th
+		// frame and eases back.
 		BikeScene dip = Run(new BikeScene(false), "s v=13 rpm=100", 10);
 		Assert.Equal(0, Tilt(dip));
+		Assert.Equal(20, dip.Bike.FrontWheel.brakeTorque);
 		Run(dip, "s v=13 rpm=100", 5);
 		float dipped = Tilt(dip);
 		Assert.True(dipped < -1);
