@@ -59,12 +59,11 @@ public class MotorBike_Engine : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		float yAxis = -1.5f;
 		// Lowering the centre of mass to -1.5 on y keeps the two-wheeled body from tipping over
 		// under the WheelCollider forces.
 		Vector3 objectCenter = rigidbody.centerOfMass;
 	    
-		objectCenter.y =  yAxis;
+		objectCenter.y =  -1.5f;
 		rigidbody.centerOfMass = objectCenter;
 	    
 		FrontWheel.brakeTorque = 0;
@@ -296,10 +295,9 @@ public class MotorBike_Engine : MonoBehaviour
 	
 		// The front part turns half as far as the steered wheel. The handlebar mesh copies the
 		// full angle.
-		float BikeBodyRotationZ = FrontWheel.steerAngle/2;
-		Vector3 BikeBodyRotationZ2 = FrontPart.transform.localEulerAngles;
-		BikeBodyRotationZ2.z = BikeBodyRotationZ;
-		FrontPart.transform.localEulerAngles = BikeBodyRotationZ2;
+		Vector3 frontPartAngles = FrontPart.transform.localEulerAngles;
+		frontPartAngles.z = FrontWheel.steerAngle/2;
+		FrontPart.transform.localEulerAngles = frontPartAngles;
 
         // Desktop lean: AngleToPosition is the bike's roll. It is written to local x as -1.4 times
         // its value, so the clamp of ±25 below gives about ±35 degrees.
@@ -326,10 +324,9 @@ public class MotorBike_Engine : MonoBehaviour
                                     if (SpeedFloat > 30 && CheckTilt > 0)
                                         AngleToPosition += ((CurrentSteerAngle / 20) * Time.deltaTime) * (10 + (EngineAcceleration / 2) - SpeedFloat);
 
-                            float angleToPositionValue2 = -(AngleToPosition * 1.4f);
-                            Vector3 angleToPositionValue3 = transform.localEulerAngles;
-                            angleToPositionValue3.x = angleToPositionValue2;
-                            transform.localEulerAngles = angleToPositionValue3;
+                            Vector3 leanAngles = transform.localEulerAngles;
+                            leanAngles.x = -(AngleToPosition * 1.4f);
+                            transform.localEulerAngles = leanAngles;
 
                         }
                         else
@@ -348,10 +345,9 @@ public class MotorBike_Engine : MonoBehaviour
                                     if (SpeedFloat > 30 && CheckTilt > 0)
                                         AngleToPosition -= (CurrentSteerAngle / 10) * Time.deltaTime * (10 + (EngineAcceleration / 2) - SpeedFloat);
 
-                            float AngleToPositionValue21 = -(AngleToPosition * 1.4f);
-                            Vector3 AngleToPositionValue31 = transform.localEulerAngles;
-                            AngleToPositionValue31.x = AngleToPositionValue21;
-                            transform.localEulerAngles = AngleToPositionValue31;
+                            Vector3 leanAngles = transform.localEulerAngles;
+                            leanAngles.x = -(AngleToPosition * 1.4f);
+                            transform.localEulerAngles = leanAngles;
                         }
 
             // When steering is near centre, the lean returns toward the wheel angle. Below 80 it
@@ -365,10 +361,9 @@ public class MotorBike_Engine : MonoBehaviour
                             AngleToPosition += (0.4678901f * Time.deltaTime * SpeedFloat);
                         else if (FrontWheel.steerAngle < AngleToPosition)
                             AngleToPosition -= (0.4678901f * Time.deltaTime * SpeedFloat);
-                        float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                        Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                        AngleToPositionValue3.x = AngleToPositionValue2;
-                        transform.localEulerAngles = AngleToPositionValue3;
+                        Vector3 leanAngles = transform.localEulerAngles;
+                        leanAngles.x = -(AngleToPosition * 1.4f);
+                        transform.localEulerAngles = leanAngles;
                     }
                     else if (SpeedFloat > 80)
                     {
@@ -376,10 +371,9 @@ public class MotorBike_Engine : MonoBehaviour
                             AngleToPosition += (80.46789f * Time.deltaTime);
                         else if (FrontWheel.steerAngle < AngleToPosition)
                             AngleToPosition -= (80.46789f * Time.deltaTime);
-                        float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                        Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                        AngleToPositionValue3.x = AngleToPositionValue2;
-                        transform.localEulerAngles = AngleToPositionValue3;
+                        Vector3 leanAngles = transform.localEulerAngles;
+                        leanAngles.x = -(AngleToPosition * 1.4f);
+                        transform.localEulerAngles = leanAngles;
                     }
 
             if (EngineRPM < RegisterMaxEngineRPM && FrontWheel.steerAngle >= -2 && FrontWheel.steerAngle <= 2)
@@ -389,10 +383,9 @@ public class MotorBike_Engine : MonoBehaviour
                         AngleToPosition += (0.4678901f * Time.deltaTime * SpeedFloat);
                     else if (FrontWheel.steerAngle < AngleToPosition)
                         AngleToPosition -= (0.4678901f * Time.deltaTime * SpeedFloat);
-                    float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                    Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                    AngleToPositionValue3.x = AngleToPositionValue2;
-                    transform.localEulerAngles = AngleToPositionValue3;
+                    Vector3 leanAngles = transform.localEulerAngles;
+                    leanAngles.x = -(AngleToPosition * 1.4f);
+                    transform.localEulerAngles = leanAngles;
                 }
                 else if (SpeedFloat > 80)
                 {
@@ -400,10 +393,9 @@ public class MotorBike_Engine : MonoBehaviour
                         AngleToPosition += (80.46789f * Time.deltaTime);
                     else if (FrontWheel.steerAngle < AngleToPosition)
                         AngleToPosition -= (80.46789f * Time.deltaTime);
-                    float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                    Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                    AngleToPositionValue3.x = AngleToPositionValue2;
-                    transform.localEulerAngles = AngleToPositionValue3;
+                    Vector3 leanAngles = transform.localEulerAngles;
+                    leanAngles.x = -(AngleToPosition * 1.4f);
+                    transform.localEulerAngles = leanAngles;
                 }
 
 
@@ -633,10 +625,9 @@ public class MotorBike_Engine : MonoBehaviour
                                     else if (SpeedFloat < 30)
                                         AngleToPosition += (0.5678901f * Time.deltaTime) * (10 + SpeedLimit - SpeedFloat);
 
-                            float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                            Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                            AngleToPositionValue3.x = AngleToPositionValue2;
-                            transform.localEulerAngles = AngleToPositionValue3;
+                            Vector3 leanAngles = transform.localEulerAngles;
+                            leanAngles.x = -(AngleToPosition * 1.4f);
+                            transform.localEulerAngles = leanAngles;
 
                         }
                         else
@@ -659,10 +650,9 @@ public class MotorBike_Engine : MonoBehaviour
                                     else if (SpeedFloat < 30)
                                         AngleToPosition -= (0.5678901f * Time.deltaTime) * (10 + SpeedLimit - SpeedFloat);
 
-                            float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                            Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                            AngleToPositionValue3.x = AngleToPositionValue2;
-                            transform.localEulerAngles = AngleToPositionValue3;
+                            Vector3 leanAngles = transform.localEulerAngles;
+                            leanAngles.x = -(AngleToPosition * 1.4f);
+                            transform.localEulerAngles = leanAngles;
                         }
 
             if (EngineRPM > RegisterMaxEngineRPM && FrontWheel.steerAngle >= -2 && FrontWheel.steerAngle <= 2)
@@ -672,10 +662,9 @@ public class MotorBike_Engine : MonoBehaviour
                         AngleToPosition += (0.7678901f * Time.deltaTime * SpeedFloat);
                     else if (FrontWheel.steerAngle < AngleToPosition)
                         AngleToPosition -= (0.7678901f * Time.deltaTime * SpeedFloat);
-                    float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                    Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                    AngleToPositionValue3.x = AngleToPositionValue2;
-                    transform.localEulerAngles = AngleToPositionValue3;
+                    Vector3 leanAngles = transform.localEulerAngles;
+                    leanAngles.x = -(AngleToPosition * 1.4f);
+                    transform.localEulerAngles = leanAngles;
                 }
 
             if (EngineRPM < RegisterMaxEngineRPM)
@@ -685,10 +674,9 @@ public class MotorBike_Engine : MonoBehaviour
                         AngleToPosition += (0.7678901f * Time.deltaTime * SpeedFloat);
                     else if (FrontWheel.steerAngle < AngleToPosition)
                         AngleToPosition -= (0.7678901f * Time.deltaTime * SpeedFloat);
-                    float AngleToPositionValue2 = -(AngleToPosition * 1.4f);
-                    Vector3 AngleToPositionValue3 = transform.localEulerAngles;
-                    AngleToPositionValue3.x = AngleToPositionValue2;
-                    transform.localEulerAngles = AngleToPositionValue3;
+                    Vector3 leanAngles = transform.localEulerAngles;
+                    leanAngles.x = -(AngleToPosition * 1.4f);
+                    transform.localEulerAngles = leanAngles;
                 }
 
             // The mobile roll is clamped to ±24.8 once it exceeds ±25.
