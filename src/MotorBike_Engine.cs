@@ -76,8 +76,6 @@ public class MotorBike_Engine : MonoBehaviour
 
 	public virtual void Update ()
 	{
-	    bool rk = true;
-
 		// EngineAcceleration / 2 is integer division, so with 160 the factor is (10 + 80 -
 		// SpeedFloat). CheckTilt stays positive only while SpeedFloat is below 90, and the lean
 		// code below adds lean only while it is positive.
@@ -450,7 +448,7 @@ public class MotorBike_Engine : MonoBehaviour
                             {
                                 // Rear true means forward drive. False drives backwards, with the
                                 // same speed cap and braking as the keyboard reverse.
-                                if (Rear == rk)
+                                if (Rear)
                                     FrontWheel.motorTorque = RegisterEngineTorque / (RegisterEngineAcceleration);
                                 else if (!Rear)
                                 {
@@ -718,8 +716,6 @@ public class MotorBike_Engine : MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI ()
 	{
-	    bool rk = true;
-
         GUI.Label(new Rect(10, 10, 100, 100), string.Empty + Speed, GUIStyleSpeed);
 		GUI.Label(new Rect(10, Screen.height - 30, Screen.width, 30), "STEER: AWSD, Q - STUNT, L - LIGHT, 1 - CAMERA_STANDALONE, 2-CAMERA_MOBILE, Last Update: 5 May 2013, Created by lorlemex");
 
@@ -733,7 +729,7 @@ public class MotorBike_Engine : MonoBehaviour
 
 			// The reverse button texture shows the current Rear state. Its rectangle lies inside
 			// the Update toggle zone, which spans Screen.width / 2 + 160 to + 260.
-			if (Rear == rk)
+			if (Rear)
 				GUI.Button(new Rect(Screen.width / 2 + 170, Screen.height - 130, 85, 100),ButtonRearUp, GUIRear);
 			else if (!Rear)
 				GUI.Button(new Rect(Screen.width / 2 + 170, Screen.height - 130, 85, 100), ButtonRearDown, GUIRear);
