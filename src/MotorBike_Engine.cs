@@ -13,7 +13,7 @@ public class MotorBike_Engine : MonoBehaviour
 	private float RegisterMaxEngineRPM;
 	private int RegisterEngineAcceleration;
 	private float RegisterSteerAngle;
-	private string Touch0;
+	private string SteerTouchPhase;
 	private float SteerTouchTime;
 	private bool Rear = true;
 	[System.NonSerialized]
@@ -542,7 +542,7 @@ public class MotorBike_Engine : MonoBehaviour
 							{
 								if (Input.GetTouch(i).phase == TouchPhase.Stationary)
 								{
-									Touch0 = "Stationary";
+									SteerTouchPhase = "Stationary";
 									// The steer angle ramps by about 0.83 degrees per frame and
 									// stops once it reaches SteerAngle, which itself shrinks with
 									// speed.
@@ -552,7 +552,7 @@ public class MotorBike_Engine : MonoBehaviour
 								}
 								if (Input.GetTouch(i).phase == TouchPhase.Ended)
 								{
-									Touch0 = "Ended";
+									SteerTouchPhase = "Ended";
 									SteerTouchTime = 0;
 									FrontWheel.steerAngle = 0;
 								}
@@ -565,14 +565,14 @@ public class MotorBike_Engine : MonoBehaviour
 							    
 								if (Input.GetTouch(i).phase == TouchPhase.Stationary)
 								{
-									Touch0 = "Stationary";
+									SteerTouchPhase = "Stationary";
 									if (SteerAngle > SteerTouchTime)
 										SteerTouchTime += .834534f;
 									FrontWheel.steerAngle = SteerTouchTime;
 								}
 								if (Input.GetTouch(i).phase == TouchPhase.Ended)
 								{
-									Touch0 = "Ended";
+									SteerTouchPhase = "Ended";
 									SteerTouchTime = 0;
 									FrontWheel.steerAngle = 0;
 								}
@@ -582,7 +582,7 @@ public class MotorBike_Engine : MonoBehaviour
 			{
 				// After release, the angle steps 4 degrees per frame toward 0. Because of the
 				// fixed step, it can overshoot past 0 by up to 4.
-				if (Touch0 == "Ended")
+				if (SteerTouchPhase == "Ended")
 		        {
 		            if (SteerTouchTime > 0)
 		            {
